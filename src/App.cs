@@ -1,4 +1,4 @@
-// The app: makes the frame that shows its pages the root visual.
+// The app: holds the frame that shows its pages.
 using System.Windows;
 using Microsoft.Phone.Controls;
 
@@ -6,11 +6,6 @@ namespace Touch
 {
     public class App : Application
     {
-        public App()
-        {
-            RootVisual = RootFrame;
-        }
-
         public PhoneApplicationFrame RootFrame { get; } = new PhoneApplicationFrame();
     }
 }

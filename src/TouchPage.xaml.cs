@@ -122,8 +122,7 @@ namespace Touch
             {                
                 NavigationService.Navigate(new System.Uri(strNavigateString, UriKind.Relative));                
             }
-
-            if (NavigationService.CanGoBack)
+            else if (NavigationService.CanGoBack)
             {
                 NavigationService.GoBack();
             }            

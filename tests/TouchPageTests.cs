@@ -56,7 +56,10 @@ public class TouchPageTests
     public void DoneOpensPassFailPageAndKeepsResults()
     {
         ProdTestData.nTestResults = 5;
-        Start("CareTestSequence", "ok", "done");
+        Start(null, "ok\nok");
+        frame.Navigate(new Uri("/TouchPage.xaml?context=CareTestSequence", UriKind.Relative));
+        frame.RunPending();
+        Program.Command(frame, "done");
         Assert.Equal(("Touch Test", 5), (Find<TextBlock>("idText").Text, ProdTestData.nTestResults));
     }
 

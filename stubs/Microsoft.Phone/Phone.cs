@@ -63,10 +63,9 @@ namespace Microsoft.Phone.Controls
             }
         }
 
-        // As on the phone, a request made while another is pending is refused.
+        // As on the phone, a later request replaces a pending one.
         private bool Request(NavigationMode mode, Func<PhoneApplicationPage> next)
         {
-            if (pending != null) return false;
             pending = () =>
             {
                 if (Content is PhoneApplicationPage old)

@@ -27,7 +27,6 @@ namespace System.Windows
         public Application() { Current = this; }
         public static Application Current { get; private set; }
         public Dictionary<object, object> Resources { get; } = new();
-        public UIElement RootVisual { get; set; }
 
         public static void LoadComponent(object component, Uri resourceLocator) =>
             Xaml.Load(component, Xaml.Read(resourceLocator.OriginalString, out _));
