@@ -120,7 +120,3 @@ namespace System.Windows.Shapes
 {
     public class Line : UIElement { public double X1, Y1, X2, Y2, StrokeThickness; public Media.Brush Stroke; }
 }
-
-namespace System.Windows.Ink { internal class Stroke { } }
-
-namespace System.Windows.Media.Animation { internal class Storyboard { } }
